@@ -156,9 +156,11 @@ public class BombSpawner : MonoBehaviour
    
 
     void spawnBomb(){
-        if(gameActive==true){
-            // Sides alternate strictly, so an empty pool on the side due next makes Random.Range
-            // return 0 and the index throws.
+        // The side due next hands its turn to the other side when its pool is empty.
+        if(lastSide=="left" && rightHoles.Count==0 || lastSide=="right" && leftHoles.Count==0){
+            lastSide=lastSide=="left" ? "right" : "left";
+        }
+        if(gameActive==true && leftHoles.Count+rightHoles.Count>0){
             if(lastSide=="left"){
                 int rand=Random.Range(0,rightHoles.Count);
                 rightHoles[rand].SetActive(true);
@@ -172,11 +174,9 @@ public class BombSpawner : MonoBehaviour
                 lastSide="left";
                 leftHoles.Remove(leftHoles[rand]);
             }
-        }
-        // This counts a spawn even after the round has ended, since it sits outside the gameActive
-        // check.
         bombsOnScreen+=1;
         mySoundPlayer.PlayFx(1);
+        }
 
         if(gameActive==true){
             Invoke("spawnBomb",bombTimer);

@@ -13,16 +13,14 @@ public class Viking : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Clamping comes before the input is added, so yPos can exceed the range for one frame.
-        yPos=Mathf.Clamp(yPos,minHeight,maxHeight);
-        transform.GetComponent<SphereCollider>().radius=yPos;
         if(Input.GetAxis("Vertical")>0f){
-            yPos+=Input.GetAxis("Vertical");
+            yPos-=Input.GetAxis("Vertical");
         }
-        // Subtracting a negative axis value raises yPos, so both directions increase it.
         if(Input.GetAxis("Vertical")<0f){
             yPos-=Input.GetAxis("Vertical");
         }
+        yPos=Mathf.Clamp(yPos,minHeight,maxHeight);
+        transform.GetComponent<SphereCollider>().radius=yPos;
 
         Vector3 newPos=new Vector3(0,transform.position.y-yPos,0);
         playerTwo.transform.localPosition=newPos;
