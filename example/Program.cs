@@ -91,7 +91,7 @@ public static class Scenes
         var move = playerOne.AddComponent<PlayerMovement>();
         move.playerTwoRotation = Make("swing", 0, 0, playerOne);
         move.playerTwo = Make("playerTwo", 0, -2, move.playerTwoRotation);
-        (move.minPlayerOneX, move.maxPlayerOneX, move.rotationSpeed) = (-3, 3, 1);
+        (move.minPlayerOneX, move.maxPlayerOneX, move.rotationSpeed) = (-3, 3, 20);
         (move.minPlayerTwoY, move.maxPlayerTwoY, move.PlayerTwoPosY) = (-4, -1, -2);
 
         var rig = Make("rig", 10, 0);

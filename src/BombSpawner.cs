@@ -117,6 +117,7 @@ public class BombSpawner : MonoBehaviour
     }
     private void GameOver(){
         gameActive=false;
+        CancelInvoke("spawnBomb");
         // The scoreboard keeps its own high score; the local CheckHighScore below updates this
         // class's separate copy.
         myScoreBoard.CheckHighScore();

@@ -35,13 +35,13 @@ public class PlayerMovement : MonoBehaviour
             // The swing grows with player one's offset from x 0, so the same input swings harder
             // near the ends.
             rotationFactor+=(playerOnePosX*Time.deltaTime*rotationSpeed);
-            rotationSpeed+=rotationFactor;
+            rotationAngle+=rotationFactor;
 
         }
         if(Input.GetAxis("Horizontal")<0f && playerOnePosX >= minPlayerOneX){
             playerOnePosX+=(Input.GetAxis("Horizontal")*Time.deltaTime*playerOneSpeed);
             rotationFactor+=(playerOnePosX*Time.deltaTime*rotationSpeed);
-            rotationSpeed-=rotationFactor;
+            rotationAngle-=rotationFactor;
         }
         playerOnePosX=Mathf.Clamp(playerOnePosX,minPlayerOneX,maxPlayerOneX);
         transform.position=new Vector3(playerOnePosX,transform.position.y,transform.position.z);

@@ -47,6 +47,7 @@ namespace UnityEngine
         }
 
         internal static void Invoke(MonoBehaviour script, string method, float delay) => invokes.Add((script, method, time + delay));
+        internal static void CancelInvoke(MonoBehaviour script, string method) => invokes.RemoveAll(i => i.script == script && i.method == method);
 
         static bool Alive(GameObject g) => g.activeSelf && objects.Contains(g);
 
@@ -124,6 +125,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
+        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
     }
 
     /// <summary>position is the parent's position plus localPosition; rotation is not composed.</summary>

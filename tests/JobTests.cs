@@ -192,6 +192,9 @@ public class JobTests
         Assert.InRange(Scenes.SwingAngle(player.playerTwoRotation.transform), 1f, 45f);
         Program.Run(.5f);
         Assert.InRange(player.rotationFactor, 1f, 44f);
+        Program.Hold("Horizontal", -1, 4f);
+        Assert.Equal(-45f, player.rotationFactor);
+        Assert.InRange(Scenes.SwingAngle(player.playerTwoRotation.transform), -45f, -1f);
 
         Program.Hold("Vertical", 1, 2f);
         Assert.Equal(-1f, player.playerTwo.transform.localPosition.y);
