@@ -16,14 +16,12 @@ public class GamePad : MonoBehaviour
     void Update()
     {
 controllers=Input.GetJoystickNames();
-          
-      string[] temp = Input.GetJoystickNames();
       
-      if (temp.Length > 0){
-          for (int i = 0;i < temp.Length;i++){
+      if (controllers.Length > 0){
+          for (int i = 0;i < controllers.Length;i++){
               // An empty name marks a slot whose controller was unplugged.
-              if (!string.IsNullOrEmpty(temp[i])){
-                  Debug.Log("Controller " + i + " is connected using: " + temp[i]);
+              if (!string.IsNullOrEmpty(controllers[i])){
+                  Debug.Log("Controller " + i + " is connected using: " + controllers[i]);
               }else{
                   Debug.Log("Controller: " + i + " is disconnected.");
               }
