@@ -5,9 +5,9 @@ using Numerics = System.Numerics;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
-    public JobTests() => Engine.Clear();
+    public GameTests() => Engine.Clear();
 
     [Fact]
     public void RoundStartsOnAKeyOpensHolesOnAlternatingSidesAndEndsAtMaxGameTime()
